@@ -20,7 +20,11 @@ public class AdMobBottom : MonoBehaviour
 	void Awake()
 	{
 		if (instance != null)
+		{
+			//A second copy comes with each reload of the scene that holds the ad object.
+			Destroy(gameObject);
 			return;
+		}
 
 		instance = this;
 		DontDestroyOnLoad(gameObject);
@@ -32,7 +36,8 @@ public class AdMobBottom : MonoBehaviour
 	{
 		//You need to explicitly subscribe to the SceneManager.sceneLoaded event.
 		//This event is sent when a new scene is loaded.
-		SceneManager.sceneLoaded += OnLevelFinishedLoading;
+		if (instance == this)
+			SceneManager.sceneLoaded += OnLevelFinishedLoading;
 	}
 
 	void OnDisable()
@@ -88,7 +93,8 @@ public class AdMobBottom : MonoBehaviour
 
 	void OnDestroy()
 	{
-		bannerBottom.Destroy ();
+		if (instance == this)
+			bannerBottom.Destroy ();
 	}
 
 	void OnApplicationQuit()

@@ -20,7 +20,11 @@ public class AdMobTop : MonoBehaviour
 	void Awake()
 	{
 		if (instance != null)
+		{
+			//A second copy comes with each reload of the scene that holds the ad object.
+			Destroy(gameObject);
 			return;
+		}
 
 		instance = this;
 		DontDestroyOnLoad(gameObject);
@@ -33,7 +37,8 @@ public class AdMobTop : MonoBehaviour
 	{
 		//You need to explicitly subscribe to the SceneManager.sceneLoaded event.
 		//This event is sent when a new scene is loaded.
-		SceneManager.sceneLoaded += OnLevelFinishedLoading;
+		if (instance == this)
+			SceneManager.sceneLoaded += OnLevelFinishedLoading;
 	}
 
 	void OnDisable()
@@ -89,7 +94,8 @@ public class AdMobTop : MonoBehaviour
 
 	void OnDestroy()
 	{
-		bannerTop.Destroy ();
+		if (instance == this)
+			bannerTop.Destroy ();
 	}
 
 	void OnApplicationQuit()

@@ -48,11 +48,12 @@ public class GameData : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The first instance loads the save and survives scene changes; any later instance returns
-	/// here without loading.
+	/// The first instance loads the save and survives scene changes; any later instance is
+	/// destroyed here without loading.
 	/// </summary>
 	void Awake () {
 		if(instance != null) {
+			Destroy (gameObject);
 			return;
 		}
 		instance = this;
@@ -285,8 +286,11 @@ public class GameData : MonoBehaviour {
 			bf = new BinaryFormatter();
 			bf.Binder = new PlayerDataBinder();
 			file = File.Open (Application.persistentDataPath + "/playerInfo.dat", FileMode.Open);
-			data = (PlayerData)bf.Deserialize(file);
-			file.Close();
+			try {
+				data = (PlayerData)bf.Deserialize(file);
+			} finally {
+				file.Close();
+			}
 
 		} else {
 			Debug.Log("File does not exist: " + Application.persistentDataPath + "/playerInfo.dat");

@@ -152,7 +152,12 @@ public class ScriptTests : IDisposable {
 		Assert.Equal(banner + onLevel + ":", Load("Level3"));
 		Assert.Equal("", Load("Level3"));
 		Assert.Equal(banner + offLevel + ":", Load("MainMenu"));
-		Assert.Equal("", Load("MainMenu"));
+		Assert.Equal("", Logged(() => {
+			// The scene that holds the ad object loads again and brings a second one.
+			new GameObject("AdMob").AddComponent<T>();
+			SceneManager.LoadScene("MainMenu");
+			Application.RunFrame(1f / 30);
+		}));
 		Assert.EndsWith(banner + "destroyed:", Logged(Application.Quit));
 	}
 

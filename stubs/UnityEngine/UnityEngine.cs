@@ -12,6 +12,13 @@ namespace UnityEngine {
 		public static void DontDestroyOnLoad(Object target) {
 			// No scene here holds objects of its own, so nothing is unloaded on a scene change.
 		}
+
+		/// <summary>
+		/// As in Unity, the object goes at the end of the frame, with OnDisable and OnDestroy.
+		/// </summary>
+		public static void Destroy(Object target) {
+			Application.destroyed.Add(target);
+		}
 	}
 
 	public class GameObject : Object {
@@ -93,6 +100,7 @@ namespace UnityEngine {
 	/// </summary>
 	public static class Application {
 		static readonly List<Component> components = new List<Component>();
+		internal static readonly List<Object> destroyed = new List<Object>();
 
 		/// <summary>
 		/// Set by the environment variable PERSISTENT_DATA_PATH, else a folder under the working directory.
@@ -117,6 +125,12 @@ namespace UnityEngine {
 				}
 				component.Send("Update");
 			}
+			foreach (Component component in components.FindAll(c => destroyed.Contains(c) || destroyed.Contains(c.gameObject))) {
+				component.Send("OnDisable");
+				component.Send("OnDestroy");
+				components.Remove(component);
+			}
+			destroyed.Clear();
 		}
 
 		/// <summary>
@@ -131,6 +145,7 @@ namespace UnityEngine {
 				component.Send("OnDestroy");
 			}
 			components.Clear();
+			destroyed.Clear();
 		}
 	}
 }
